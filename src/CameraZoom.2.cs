@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// Zooms the main camera onto this object while the pointer is over its collider and restores the
+/// view on exit.
+/// </summary>
+public class CameraZoom : MonoBehaviour
+{
+    public float zoomFactor = 2.0f;
+    private Camera mainCamera;
+    private float originalSize;
+    public SpriteRenderer spriteRenderer;
+    public Vector3 newPosition;
+    
+    void Start() 
+    {
+        mainCamera = Camera.main;
+        originalSize = mainCamera.orthographicSize;
+    }
+
+    void OnMouseEnter()
+    {
+        float xValue = transform.position.x;
+        float yValue = transform.position.y;
+        // A fixed size of 1 is used here, so zoomFactor has no effect on the zoom.
+        mainCamera.orthographicSize = 1f;
+        newPosition = new Vector3(xValue, yValue, -10);
+        mainCamera.transform.position = newPosition;
+    }
+
+    void OnMouseExit()
+    {
+        mainCamera.orthographicSize = originalSize;
+        // Exit always recentres on the origin, not on the camera's position before entering.
+        newPosition = new Vector3(0f, 0f, -10);
+        mainCamera.transform.position = newPosition;
+    }
+}
