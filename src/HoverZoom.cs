@@ -4,7 +4,7 @@ using UnityEngine;
 /// Zooms the main camera onto this object while the pointer is over its collider and restores the
 /// view on exit.
 /// </summary>
-public class CameraZoom : MonoBehaviour
+public class HoverZoom : MonoBehaviour
 {
     public float zoomFactor = 2.0f;
     private Camera mainCamera;
