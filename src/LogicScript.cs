@@ -465,14 +465,15 @@ public class LogicScript : MonoBehaviour
                 pathCrunching[a.ToString()] = tempCrunch.ToArray();
             }
         }
+        pathCrunching[b.ToString()] = new string[] { };
         foreach (var other in pathCrunching[a.ToString()])
         {
             if (other != "")
             {
-                // Guesses bordering each country of the newest tier become the next tier; each
-                // pass replaces that tier instead of adding to it.
+                // Guesses bordering any country of the newest tier become the next tier, which is
+                // emptied once a pass and added to for each country.
                 List<string> tempPath = nearCountries["Guesses"].Where(g => nearCountries[other].Contains(g)).Select(g => g.TrimStart(',')).ToList();
-                pathCrunching[b.ToString()] = tempPath.ToArray();
+                pathCrunching[b.ToString()] = pathCrunching[b.ToString()].Union(tempPath).ToArray();
             }
 
             // Any tier member bordering strTo means the guesses already join start to goal;

@@ -83,6 +83,14 @@ public class GameTests
     }
 
     [Fact]
+    public void AnExtraGuessDoesNotHideAFinishedChain()
+    {
+        string output = Round("Germany", "Hungary", 2, "Czech", "Denmark", "Slovakia");
+        Assert.Contains("game: You win. Enjoy relevant success.", output);
+        Assert.DoesNotContain("You lose", output);
+    }
+
+    [Fact]
     public void RestartResetsTheRoundAndShowsTheMapAndMenu()
     {
         string[] round = { "extra 1", "type Germany", "return", "type Hungary", "return" };
