@@ -22,8 +22,8 @@ public class HoverZoom : MonoBehaviour
     {
         float xValue = transform.position.x;
         float yValue = transform.position.y;
-        // A fixed size of 1 is used here, so zoomFactor has no effect on the zoom.
-        mainCamera.orthographicSize = 1f;
+        // The view shrinks to the original size divided by zoomFactor.
+        mainCamera.orthographicSize = originalSize / zoomFactor;
         newPosition = new Vector3(xValue, yValue, -10);
         mainCamera.transform.position = newPosition;
     }

@@ -138,4 +138,13 @@ public class GameTests
         Assert.Contains("camera at (-1.6, -1) size 4\n", output);
         Assert.Contains("camera at (-1.6, -1) size 1\n", output);
     }
+
+    [Fact]
+    public void HoverZoomZoomsOntoItsObjectByZoomFactor()
+    {
+        Host host = new Host();
+        GameObject.Find("Germany").AddComponent<HoverZoom>().zoomFactor = 4f;
+        Assert.Contains("camera at (0.1, 0.2) size 1.25\n", Play(host, "mouse 405 260", "show"));
+        Assert.Contains("camera at (0, 0) size 5\n", Play(host, "mouse 790 490", "show"));
+    }
 }
