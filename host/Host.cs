@@ -248,9 +248,12 @@ public class Host
 
     void SendAll(GameObject gameObject, string method)
     {
-        foreach (MonoBehaviour behaviour in gameObject?.GetComponents<MonoBehaviour>() ?? new MonoBehaviour[0])
+        if (gameObject != null)
         {
-            Send(behaviour, method);
+            foreach (MonoBehaviour behaviour in gameObject.GetComponents<MonoBehaviour>())
+            {
+                Send(behaviour, method);
+            }
         }
     }
 

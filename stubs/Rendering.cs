@@ -66,19 +66,16 @@ namespace UnityEngine
 
         public Ray ScreenPointToRay(Vector3 position)
         {
-            return new Ray(ScreenToWorldPoint(position), new Vector3(0f, 0f, 1f));
+            return new Ray { origin = ScreenToWorldPoint(position) };
         }
     }
 
+    /// <summary>
+    /// A ray from the camera's plane, looking along z.
+    /// </summary>
     public struct Ray
     {
-        public Vector3 origin, direction;
-
-        public Ray(Vector3 origin, Vector3 direction)
-        {
-            this.origin = origin;
-            this.direction = direction;
-        }
+        public Vector3 origin;
     }
 
     /// <summary>
@@ -96,7 +93,7 @@ namespace UnityEngine
     public static class Physics2D
     {
         /// <summary>
-        /// Every enabled 2D collider of an active object under the ray's point, looking along z.
+        /// Every enabled 2D collider of an active object under the ray's point.
         /// </summary>
         public static RaycastHit2D[] GetRayIntersectionAll(Ray ray)
         {
