@@ -9,6 +9,7 @@ public class HoverZoom : MonoBehaviour
     public float zoomFactor = 2.0f;
     private Camera mainCamera;
     private float originalSize;
+    private Vector3 originalPosition;
     public SpriteRenderer spriteRenderer;
     public Vector3 newPosition;
     
@@ -16,6 +17,7 @@ public class HoverZoom : MonoBehaviour
     {
         mainCamera = Camera.main;
         originalSize = mainCamera.orthographicSize;
+        originalPosition = mainCamera.transform.position;
     }
 
     void OnMouseEnter()
@@ -31,8 +33,7 @@ public class HoverZoom : MonoBehaviour
     void OnMouseExit()
     {
         mainCamera.orthographicSize = originalSize;
-        // Exit always recentres on the origin, not on the camera's position before entering.
-        newPosition = new Vector3(0f, 0f, -10);
+        newPosition = originalPosition;
         mainCamera.transform.position = newPosition;
     }
 }

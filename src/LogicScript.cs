@@ -71,7 +71,7 @@ public class LogicScript : MonoBehaviour
             {"Albania", new[] { "Montenegro", "Kosovo", "North Macedonia", "Greece" }},
             {"North Macedonia", new[] { "Kosovo", "Serbia", "Bulgaria", "Greece", "Albania" }},
             {"Greece", new[] { "Albania", "North Macedonia", "Bulgaria", "Turkey" }},
-            {"Turkey", new[] { "Greece", "Bulgaria" }},
+            {"Turkey", new[] { "Greece", "Bulgaria", "Cyprus" }},
             {"Spain", new[] { "Portugal", "France", "Andorra", "Morocco" }},
             {"Andorra", new[] { "France", "Spain" }},
             {"Portugal", new[] { "Spain" }},
@@ -306,8 +306,9 @@ public class LogicScript : MonoBehaviour
 
                 // Allowed guesses are the countries strictly between start and goal on the
                 // shortest route plus the extra count typed in; e.g. a route of 4 with 1 extra
-                // gives 3. int.Parse throws if txtAdditional is not a whole number.
-                intGuessesLeft = ShortestPath(nearCountries, strFrom, strTo).Count - 2 + int.Parse(txtAdditional.text);
+                // gives 3. An extra count that is not a whole number counts as 0.
+                int.TryParse(txtAdditional.text, out int intExtra);
+                intGuessesLeft = ShortestPath(nearCountries, strFrom, strTo).Count - 2 + intExtra;
                 intGuessCounter = (intGuessesLeft * intGuessesLeft) + 1;
                 txtGuesses.text = "Guesses: " + intGuessesLeft;
 
@@ -332,8 +333,8 @@ public class LogicScript : MonoBehaviour
 
     void TryCountry(string strCountry)
     {
-        // Naming the start or goal again costs no guess.
-        if (strCountry != strFrom && strCountry != strTo)
+        // Naming the start or goal again costs no guess, and a won or lost round takes no more.
+        if (strCountry != strFrom && strCountry != strTo && !blnWin && intGuessesLeft > 0)
         {
             CountryAppear(strCountry);
             CountryColor(strCountry, 0.05f, 0.43f, 0.43f);

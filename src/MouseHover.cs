@@ -11,8 +11,7 @@ public class MouseHover : MonoBehaviour
 {
   public TextMeshProUGUI txtHover;
   /// <summary>
-  /// Keys must match the GameObject name exactly, or the lookup during the grow phase throws
-  /// KeyNotFoundException.
+  /// Keys are the GameObject names; a second piece's trailing "1" is trimmed before the lookup.
   /// </summary>
   Dictionary<string, string[]> romanEndonyms = new Dictionary<string, string[]>()
   {
@@ -111,7 +110,7 @@ public class MouseHover : MonoBehaviour
       spriteRenderer.sortingOrder = 30;
 
       i--;
-      txtHover.text = romanEndonyms[gameObject.name][0];
+      txtHover.text = romanEndonyms[gameObject.name.TrimEnd('1')][0];
     }
 
     if (i < 0)

@@ -53,6 +53,8 @@ public class GameTests
         Assert.Contains("game: Get from Deutschland to Magyarorszag\nguesses: Guesses: 2\n", output);
         string[] shown = output.Split('\n').Where(l => l.Contains(": colour")).ToArray();
         Assert.Equal(new[] { "Hungary: colour (0.3, 0.3, 0.9, 1)", "Germany: colour (0.9, 0.3, 0.3, 1)" }, shown.Select(l => l.Split(" scale")[0]));
+        // An empty extra field counts as no extra guesses.
+        Assert.EndsWith("guesses: Guesses: 1\nhover: Hungary\n", Play("extra", "type Germany", "return", "type Hungary", "return"));
     }
 
     [Fact]
@@ -72,14 +74,18 @@ public class GameTests
         Assert.Contains("guesses: Guesses: 0\n", output);
         Assert.Contains("Poland: colour (0.05, 0.43, 0.43, 1)", output);
         Assert.Contains("Norway: colour (1, 1, 1, 1)", output);
+        // Cyprus is reached through Turkey, and a won round takes no more guesses.
+        Assert.Contains("game: You win.", Round("Greece", "Cyprus", 0, "Turkey"));
+        Assert.DoesNotContain("Guesses: 0", Round("Germany", "Hungary", 1, "Austria", "Poland"));
     }
 
     [Fact]
     public void NoGuessesLeftLoses()
     {
-        string output = Round("Germany", "Hungary", 0, "Poland");
+        string output = Round("Germany", "Hungary", 0, "Poland", "Austria");
         Assert.Contains("game: You lose. Be dissatisfied.", output);
         Assert.DoesNotContain("You win", output);
+        Assert.DoesNotContain("Guesses: -1", output);
     }
 
     [Fact]
