@@ -22,11 +22,9 @@ public class HoverZoom : MonoBehaviour
 
     void OnMouseEnter()
     {
-        float xValue = transform.position.x;
-        float yValue = transform.position.y;
         // The view shrinks to the original size divided by zoomFactor.
         mainCamera.orthographicSize = originalSize / zoomFactor;
-        newPosition = new Vector3(xValue, yValue, -10);
+        newPosition = new Vector3(transform.position.x, transform.position.y, -10);
         mainCamera.transform.position = newPosition;
     }
 

@@ -164,8 +164,7 @@ public class LogicScript : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        GameObject[] tempMenu = GameObject.FindGameObjectsWithTag("HideableMenu");
-        hideableMenu.AddRange(tempMenu);
+        hideableMenu.AddRange(GameObject.FindGameObjectsWithTag("HideableMenu"));
 
         VideoPlayer vPlayer = GameObject.Find("NORLETEC").GetComponent<VideoPlayer>();
         if(vPlayer != null)
@@ -411,9 +410,7 @@ public class LogicScript : MonoBehaviour
     void CountryColor(string strCountry, float r, float g, float b)
     {
         SpriteRenderer currentCountry = GameObject.Find(strCountry).GetComponent<SpriteRenderer>();
-        Color newColor = new Color(r, g, b, 1);
-        currentCountry.color = newColor;
-        currentCountry.color = newColor;
+        currentCountry.color = new Color(r, g, b, 1);
     }
     /// <summary>
     /// 0 hides every sprite tagged "Hideable", any other value shows them.
@@ -441,7 +438,7 @@ public class LogicScript : MonoBehaviour
         {
             if (sr.gameObject.CompareTag("Hideable"))
             {
-                sr.color = sr.color = new Color(1, 1, 1, 1);
+                sr.color = new Color(1, 1, 1, 1);
             }
         }
         foreach (MouseHover sr in GameObject.FindObjectsOfType<MouseHover>())

@@ -104,8 +104,7 @@ public class MouseHover : MonoBehaviour
     if (i > 1)
     {
       transform.localScale *= newScale;
-      Color hoverColorFull = new Color(hoverColor.r, hoverColor.g, hoverColor.b, 1f);
-      spriteRenderer.color = hoverColorFull;
+      spriteRenderer.color = new Color(hoverColor.r, hoverColor.g, hoverColor.b, 1f);
 
       spriteRenderer.sortingOrder = 30;
 
@@ -118,9 +117,7 @@ public class MouseHover : MonoBehaviour
       // Shrinking divides by the same factor the grow phase multiplied by, so ten of each return
       // the scale to its start apart from float rounding.
       transform.localScale /= newScale;
-      Color originalColorFull = new Color(originalColor.r, originalColor.g, originalColor.b, 1f);
-      spriteRenderer.color = originalColorFull;
-      spriteRenderer.color = originalColorFull;
+      spriteRenderer.color = new Color(originalColor.r, originalColor.g, originalColor.b, 1f);
       i++;
     }
     if (blnLeave)
@@ -189,9 +186,7 @@ public class MouseHover : MonoBehaviour
     if (spriteRenderer.enabled && blnOverCountry)
     {
       bool blnCanEnter = true;
-      StonePanel[] stonePanelInstances = FindObjectsOfType<StonePanel>();
-
-      foreach (StonePanel stonePanel in stonePanelInstances)
+      foreach (StonePanel stonePanel in FindObjectsOfType<StonePanel>())
       {
         if (stonePanel.blnOverPanel)
         {
