@@ -386,11 +386,11 @@ public class LogicScript : MonoBehaviour
     /// 0 hides the menu objects and any other value shows them; with no tagged objects
     /// blnMenuVisible stays as it was.
     /// </summary>
-    void HideMenu(int e)
+    void HideMenu(int intVisible)
     {
         foreach (var hideableObject in hideableMenu)
         {
-            if (e == 0)
+            if (intVisible == 0)
             {
                 hideableObject.SetActive(false);
                 blnMenuVisible = false;
@@ -415,13 +415,13 @@ public class LogicScript : MonoBehaviour
     /// <summary>
     /// 0 hides every sprite tagged "Hideable", any other value shows them.
     /// </summary>
-    void MapVisible(int d)
+    void MapVisible(int intVisible)
     {
         foreach (SpriteRenderer sr in GameObject.FindObjectsOfType<SpriteRenderer>())
         {
             if (sr.gameObject.CompareTag("Hideable"))
             {
-                if (d == 0)
+                if (intVisible == 0)
                 {
                     sr.enabled = false;
                 }
